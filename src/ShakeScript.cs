@@ -1,0 +1,44 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class ShakeScript : MonoBehaviour
+{
+    /// <summary>
+    /// Ticking Start in the Inspector runs one shake and clears the flag.
+    /// </summary>
+    public bool Start;
+    public AnimationCurve Curve;
+    public float Duration = 1f;
+
+    private void Update()
+    {
+        if (Start)
+        {
+            Start = false;
+            StartCoroutine(Shacking());
+        }
+    }
+
+    public void StartShaking()
+    {
+        StartCoroutine(Shacking());
+    }
+
+    IEnumerator Shacking()
+    {
+        Vector3 startPos = transform.position;
+        float elapsedTime = 0f;
+
+        while (elapsedTime < Duration)
+        {
+            elapsedTime += Time.deltaTime;
+            // The curve is sampled from 0 to 1 over Duration; its value is the offset radius in
+            // world units.
+            float strength = Curve.Evaluate(elapsedTime / Duration);
+            transform.position = startPos + Random.insideUnitSphere * strength;
+            yield return null;
+        }
+        transform.position = startPos;
+    }
+}
