@@ -8,7 +8,7 @@ using UnityEngine;
 /// </summary>
 public class DoorScript : MonoBehaviour
 {
-    bool CanInteract = true;
+    bool CanInteract;
     private bool DoorOpened;
     private bool DoorOpening;
     public Vector3 NextRoomPosition;

@@ -9,7 +9,7 @@ using Xunit;
 // Each test builds the example's scene anew and plays it through the example's own commands.
 public class EscapeRoomTests
 {
-    readonly EscapeRoomScene scene = new EscapeRoomScene();
+    EscapeRoomScene scene = new EscapeRoomScene();
     static readonly Vector3 Room1 = new Vector3(0f, 1f, 0f);
     static readonly Vector3 Turned = new Vector3(0f, 90f, 0f);
 
@@ -165,6 +165,13 @@ public class EscapeRoomTests
         Assert.Equal(Room1, Position("Player"));
         Do("wait 1.5", "click");
         Assert.Equal(new Vector3(8f, 5f, 0f), Position("Player"));
+
+        // A player who never came to the open door stays where they are.
+        scene = new EscapeRoomScene();
+        LightOne();
+        for (int i = 1; i <= 4; i++) Dial("DownNumber", i, 5 - i);
+        Do("wait 6", "click");
+        Assert.Equal(Room1, Position("Player"));
     }
 
     [Fact]
