@@ -10,6 +10,7 @@ public class ShakeScript : MonoBehaviour
     public bool Start;
     public AnimationCurve Curve;
     public float Duration = 1f;
+    private Vector3 startPos, shakenPos;
 
     private void Update()
     {
@@ -27,7 +28,8 @@ public class ShakeScript : MonoBehaviour
 
     IEnumerator Shacking()
     {
-        Vector3 startPos = transform.position;
+        // Still where a running shake put it: keep that shake's resting place.
+        if (transform.position != shakenPos) startPos = transform.position;
         float elapsedTime = 0f;
 
         while (elapsedTime < Duration)
@@ -36,7 +38,7 @@ public class ShakeScript : MonoBehaviour
             // The curve is sampled from 0 to 1 over Duration; its value is the offset radius in
             // world units.
             float strength = Curve.Evaluate(elapsedTime / Duration);
-            transform.position = startPos + Random.insideUnitSphere * strength;
+            transform.position = shakenPos = startPos + Random.insideUnitSphere * strength;
             yield return null;
         }
         transform.position = startPos;
