@@ -29,6 +29,13 @@ public class EscapeRoomTests
         for (int i = 0; i < times; i++) Do($"press NumberLock {method} {button}", "wait 0.6");
     }
 
+    // From 1-2-3-4 down to the code 6-8-1-3.
+    void LightsOneAndTwo()
+    {
+        LightOne();
+        for (int i = 1; i <= 4; i++) Dial("DownNumber", i, 5 - i);
+    }
+
     void Type(params string[] keys)
     {
         foreach (var key in keys) Do($"press Typewriter ButtonOnTypewritterPressed {key}", "wait 0.2");
@@ -152,11 +159,7 @@ public class EscapeRoomTests
     [Fact]
     public void DoorOpensAfterBothLightsAndLetsThePlayerThrough()
     {
-        LightOne();
-        Dial("DownNumber", 1, 4);
-        Dial("DownNumber", 2, 3);
-        Dial("DownNumber", 3, 2);
-        Dial("DownNumber", 4, 1);
+        LightsOneAndTwo();
         Do("wait 1.8");
         Assert.Empty(Parameters("Door"));
         Do("wait 0.3");
@@ -168,8 +171,7 @@ public class EscapeRoomTests
 
         // A player who never came to the open door stays where they are.
         scene = new EscapeRoomScene();
-        LightOne();
-        for (int i = 1; i <= 4; i++) Dial("DownNumber", i, 5 - i);
+        LightsOneAndTwo();
         Do("wait 6", "click");
         Assert.Equal(Room1, Position("Player"));
     }
