@@ -17,16 +17,16 @@ public class ShakeScript : MonoBehaviour
         if (Start)
         {
             Start = false;
-            StartCoroutine(Shacking());
+            StartCoroutine(Shaking());
         }
     }
 
     public void StartShaking()
     {
-        StartCoroutine(Shacking());
+        StartCoroutine(Shaking());
     }
 
-    IEnumerator Shacking()
+    IEnumerator Shaking()
     {
         // Still where a running shake put it: keep that shake's resting place.
         if (transform.position != shakenPos) startPos = transform.position;
