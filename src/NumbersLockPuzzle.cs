@@ -51,7 +51,7 @@ public class NumbersLockPuzzle : MonoBehaviour
         StartAngles[index] = TargetAngles[index];
         TargetAngles[index].x -= 40;
         locked = true;
-        StartCoroutine(LerpPosition(StartAngles[index], TargetAngles[index], index, 0.5f));
+        StartCoroutine(LerpRotation(StartAngles[index], TargetAngles[index], index, 0.5f));
     }
 
     public void DownNumber(int ButtonNumber)
@@ -69,21 +69,21 @@ public class NumbersLockPuzzle : MonoBehaviour
         StartAngles[index] = TargetAngles[index];
         TargetAngles[index].x += 40;
         locked = true;
-        StartCoroutine(LerpPosition(StartAngles[index], TargetAngles[index], index, 0.5f));
+        StartCoroutine(LerpRotation(StartAngles[index], TargetAngles[index], index, 0.5f));
     }
 
-    IEnumerator LerpPosition(Vector3 startPosition, Vector3 targetPosition, int index, float duration)
+    IEnumerator LerpRotation(Vector3 startRotation, Vector3 targetRotation, int index, float duration)
     {
         float time = 0;
-        Vector3 newPosition = startPosition;
+        Vector3 newRotation = startRotation;
         while (time < duration)
         {
-            newPosition.x = Mathf.Lerp(newPosition.x, targetPosition.x, time / duration);
-            Dails[index].transform.eulerAngles = newPosition;
+            newRotation.x = Mathf.Lerp(newRotation.x, targetRotation.x, time / duration);
+            Dails[index].transform.eulerAngles = newRotation;
             time += Time.deltaTime;
             yield return null;
         }
-        Dails[index].transform.eulerAngles = targetPosition;
+        Dails[index].transform.eulerAngles = targetRotation;
         // Keeps x between 0 and 320, e.g. 0 up to -40 becomes 320, so the next up press animates
         // 320 to 280.
         if (TargetAngles[index].x == -40)

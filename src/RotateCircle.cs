@@ -28,24 +28,24 @@ public class RotateCircle : MonoBehaviour
         // accumulate 45 degrees per click.
         StartAngles[index] = TargetAngles[index];
         TargetAngles[index].y -= 45;
-            StartCoroutine(LerpPosition(StartAngles[index], TargetAngles[index], index, 0.5f));
+            StartCoroutine(LerpRotation(StartAngles[index], TargetAngles[index], index, 0.5f));
     }
 
-    IEnumerator LerpPosition(Vector3 startPosition, Vector3 targetPosition, int index, float duration)
+    IEnumerator LerpRotation(Vector3 startRotation, Vector3 targetRotation, int index, float duration)
     {
         float time = 0;
-        Vector3 newPosition = startPosition;
+        Vector3 newRotation = startRotation;
         while (time < duration)
         {
             // Lerps from the current value rather than the start, so the turn eases out; line 208
             // snaps to the exact target.
-            newPosition.y = Mathf.Lerp(newPosition.y, targetPosition.y, time / duration);
-            InnerOuterCircles[index].transform.eulerAngles = newPosition;
+            newRotation.y = Mathf.Lerp(newRotation.y, targetRotation.y, time / duration);
+            InnerOuterCircles[index].transform.eulerAngles = newRotation;
             time += Time.deltaTime;
             yield return null;
         }
         Debug.Log("lerp enm");
-        InnerOuterCircles[index].transform.eulerAngles = targetPosition;
+        InnerOuterCircles[index].transform.eulerAngles = targetRotation;
         if (TargetAngles[index].y == -40)
         {
             TargetAngles[index].y = 320f;
