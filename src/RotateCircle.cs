@@ -37,8 +37,8 @@ public class RotateCircle : MonoBehaviour
         Vector3 newRotation = startRotation;
         while (time < duration)
         {
-            // Lerps from the current value rather than the start, so the turn eases out; line 208
-            // snaps to the exact target.
+            // Lerps from the current value rather than the start, so the turn eases out; the line
+            // after the loop snaps to the exact target.
             newRotation.y = Mathf.Lerp(newRotation.y, targetRotation.y, time / duration);
             InnerOuterCircles[index].transform.eulerAngles = newRotation;
             time += Time.deltaTime;
